@@ -8,9 +8,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
-/// <summary>
-/// A UI button: clicking it by name works while its object is shown.
-/// </summary>
+// A UI button, clicked by name while its object is shown.
 public class Button : MonoBehaviour
 {
     public Action onClick;
@@ -35,10 +33,8 @@ public static class Program
         Engine.AddScene("Game", BuildGame);
     }
 
-    /// <summary>
-    /// up, right or down holds that key for one frame; a number runs that many seconds; a button's
-    /// name clicks it, which takes a frame too.
-    /// </summary>
+    // up, right or down holds that key for one frame; a number runs that many seconds; a button's
+    // name clicks it, which takes a frame too.
     public static void Command(string command)
     {
         if (command == "up" || command == "right" || command == "down")
@@ -63,9 +59,9 @@ public static class Program
 
     static void BuildMenu()
     {
-        var menu = Make("Menu", 0f, 0f, null);
-        var panel = Make("Controls", 0f, 0f, null);
-        var demo = Make("DemoPlayer", 0f, 0f, panel.transform);
+        var menu = Make("Menu", 0f);
+        var panel = Make("Controls", 0f);
+        var demo = Make("DemoPlayer", 0f, panel.transform);
         demo.AddComponent<Animator>();
         demo.AddComponent<PlayerDemonstration>();
         var showHide = menu.AddComponent<ShowHideUIScript>();
@@ -78,17 +74,15 @@ public static class Program
         panel.SetActive(false);
     }
 
-    /// <summary>
-    /// The player stands on the ground at x 0 with the boss behind; scenery comes from the spawner at
-    /// x 40 and ends at x -20, its obstacles at x -40.
-    /// </summary>
+    // The player stands on the ground at x 0 with the boss behind; scenery comes from the spawner at
+    // x 40 and ends at x -20, its obstacles at x -40.
     static void BuildGame()
     {
-        var ground = Make("Ground", 0f, -0.3f, null);
+        var ground = Make("Ground", 0f);
         ground.tag = "Ground";
-        Box(ground, 200f, 1f, 0f, false);
+        Box(ground, 200f, 1f, -0.3f, false);
 
-        var player = Make("Player", 0f, 0f, null);
+        var player = Make("Player", 0f);
         player.tag = "Player";
         player.AddComponent<Animator>();
         player.AddComponent<Rigidbody2D>();
@@ -102,24 +96,24 @@ public static class Program
         sound.slide = new AudioClip("slide");
         player.AddComponent<PlayerAction>().normalFace = new Sprite("normalFace");
 
-        var puncher = Make("Puncher", 0f, 0f, null);
+        var puncher = Make("Puncher", 0f);
         Box(puncher, 2f, 2f, 0f, true);
         puncher.AddComponent<Puncher>();
 
-        var boss = Make("Boss", -4f, 0f, null);
+        var boss = Make("Boss", -4f);
         Box(boss, 2f, 3f, 1.5f, true);
         boss.AddComponent<Boss>().loseSounds = new AudioClip("lose");
-        Make("BossBody", -4f, 0f, boss.transform).AddComponent<Animator>();
+        Make("BossBody", -4f, boss.transform).AddComponent<Animator>();
 
-        var clock = Make("Clock", 0f, 5f, null);
+        var clock = Make("Clock", 0f);
         clock.AddComponent<Clock>().clockText = clock.AddComponent<Text>();
 
-        Make("LowGoal", -40f, 0f, null);
-        var end = Make("End", -20f, 0f, null);
-        Make("StartLoc", 0f, 0f, null).AddComponent<StartLoc>().goal = end.transform;
+        Make("LowGoal", -40f);
+        var end = Make("End", -20f);
+        Make("StartLoc", 0f).AddComponent<StartLoc>().goal = end.transform;
 
-        var prefabs = Make("Prefabs", 0f, 0f, null);
-        var street = Make("Street", 0f, 0f, prefabs.transform).AddComponent<Loc>();
+        var prefabs = Make("Prefabs", 0f);
+        var street = Make("Street", 0f, prefabs.transform).AddComponent<Loc>();
         street.obstacles = new List<Obstacle>
         {
             MakeObstacle("Thug", 0.2f, 2.2f, true, "Stagger", prefabs),
@@ -128,15 +122,15 @@ public static class Program
         };
         for (int i = 0; i < 4; i++)
         {
-            var point = Make("ObstaclePoint" + (i + 1), -15f + 10f * i, 0f, street.transform);
+            var point = Make("ObstaclePoint" + (i + 1), -15f + 10f * i, street.transform);
             point.AddComponent<ObstacleHolder>();
-            Make("Low", -15f + 10f * i, 0f, point.transform);
+            Make("Low", -15f + 10f * i, point.transform);
         }
-        var home = Make("Home", 0f, 0f, prefabs.transform).AddComponent<Loc>();
+        var home = Make("Home", 0f, prefabs.transform).AddComponent<Loc>();
         home.stopsGame = true;
         prefabs.SetActive(false);
 
-        var spawnerObject = Make("LocationSpawner", 40f, 0f, null);
+        var spawnerObject = Make("LocationSpawner", 40f);
         spawnerObject.AddComponent<AudioSource>();
         var spawner = spawnerObject.AddComponent<LocationSpawner>();
         spawner.locale.Add(street);
@@ -148,12 +142,10 @@ public static class Program
         spawner.LoseScreen = MakeEndScreen("LoseScreen");
     }
 
-    /// <summary>
-    /// The obstacle's box spans bottom to top above its position on the ground.
-    /// </summary>
+    // The obstacle's box spans bottom to top above the ground.
     static Obstacle MakeObstacle(string name, float bottom, float top, bool punchable, string animToPlayer, GameObject prefabs)
     {
-        var gameObject = Make(name, 0f, 0f, prefabs.transform);
+        var gameObject = Make(name, 0f, prefabs.transform);
         gameObject.tag = "Obstacle";
         Box(gameObject, 1f, top - bottom, (top + bottom) / 2f, true);
         var obstacle = gameObject.AddComponent<Obstacle>();
@@ -164,13 +156,13 @@ public static class Program
         obstacle.animToPlayer = animToPlayer;
         obstacle.animToObst = name + "Hit";
         obstacle.faceToPlayer = new Sprite(name + "Face");
-        Make(name + "Body", 0f, 0f, gameObject.transform).AddComponent<Animator>();
+        Make(name + "Body", 0f, gameObject.transform).AddComponent<Animator>();
         return obstacle;
     }
 
     static GameObject MakeEndScreen(string name)
     {
-        var screen = Make(name, 0f, 0f, null);
+        var screen = Make(name, 0f);
         var loader = screen.AddComponent<LoadSceneScript>();
         MakeButton("retry", screen, () => loader.LoadScene("Game"));
         MakeButton("menu", screen, () => loader.LoadScene("Menu"));
@@ -178,17 +170,17 @@ public static class Program
         return screen;
     }
 
-    static GameObject Make(string name, float x, float y, Transform parent)
+    static GameObject Make(string name, float x, Transform parent = null)
     {
         var gameObject = new GameObject(name);
         gameObject.transform.parent = parent;
-        gameObject.transform.position = new Vector3(x, y);
+        gameObject.transform.position = new Vector3(x, 0f);
         return gameObject;
     }
 
     static void MakeButton(string name, GameObject parent, Action onClick)
     {
-        Make(name, 0f, 0f, parent.transform).AddComponent<Button>().onClick = onClick;
+        Make(name, 0f, parent.transform).AddComponent<Button>().onClick = onClick;
     }
 
     static void Box(GameObject gameObject, float width, float height, float offsetY, bool trigger)
