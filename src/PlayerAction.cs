@@ -105,6 +105,7 @@ public class PlayerAction : MonoBehaviour
         hitbox.size = new Vector2(2f, 1f);
         hitbox.offset = new Vector2(0f, 0.7f);
         anim.SetBool("Slide", true);
+        soundScript.playSlideSound();
         yield return new WaitForSeconds(slideTime);
         anim.SetBool("Slide", false);
         hitbox.size = slideBoxSize;
