@@ -21,9 +21,9 @@ public class Clock : MonoBehaviour
     {
         elapsedTime += Time.deltaTime;
         
-        // The +1 makes the display read the limit first and show 1 during the last second; with
-        // timeLimit 60 and 0.3s elapsed, (int)59.7 is 59, so 60 shows.
-        int secondsRemaining = (int) (timeLimit - elapsedTime) + 1;
+        // Rounding up makes the display read the limit first and show 1 during the last second; with
+        // timeLimit 60 and 0.3s elapsed, 59.7 rounds up to 60.
+        int secondsRemaining = Mathf.CeilToInt(timeLimit - elapsedTime);
         if (seconds != secondsRemaining)
         {
             SetSeconds(secondsRemaining);
@@ -45,7 +45,7 @@ public class Clock : MonoBehaviour
 
     public int GetTimeOnClock()
     {
-        // No +1 here, so this reads one lower than the displayed count.
+        // Not rounded up, so this reads one lower than the displayed count, except on a whole second.
         return (int) (timeLimit - elapsedTime);
     }
 }

@@ -98,7 +98,7 @@ public class GameTests
         Assert.Equal("2", clock.clockText.text);
         Assert.Equal(1, clock.GetTimeOnClock());
         Assert.False(Find<LocationSpawner>().ended);
-        Program.Command("3");
+        Program.Command("1.6");
         Assert.Equal("Clock: text 3\nClock: text 2\nClock: text 1\nClock: text 0\nClock: text hidden", Lines("Clock"));
         Assert.True(Find<LocationSpawner>().ended);
     }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: vectors, random numbers, time, input and the yield instructions.
+// Stand-in for the Unity engine: vectors, rounding, random numbers, time, input and the yield instructions.
 using System;
 using System.Collections.Generic;
 
@@ -47,6 +47,11 @@ public struct Vector3
         float distance = Distance(current, target);
         return distance <= maxDistanceDelta ? target : current + (target - current) * (maxDistanceDelta / distance);
     }
+}
+
+public static class Mathf
+{
+    public static int CeilToInt(float f) => (int)Math.Ceiling(f);
 }
 
 public struct Quaternion
