@@ -16,8 +16,8 @@ public class PlayerAction : MonoBehaviour
     public Sprite normalFace;
     private Sprite Face;
 
-    Vector2 slideBoxSize;
-    Vector2 slideBoxOffset;
+    Vector2 normalBoxSize;
+    Vector2 normalBoxOffset;
 
     private Vector3 slow;
 
@@ -41,8 +41,8 @@ public class PlayerAction : MonoBehaviour
         punchArea.enabled = false;
         canAct = true;
 
-        slideBoxSize = hitbox.size;
-        slideBoxOffset = hitbox.offset;
+        normalBoxSize = hitbox.size;
+        normalBoxOffset = hitbox.offset;
 
         slow = new Vector3(-0.02f, 0f);
     }
@@ -108,8 +108,8 @@ public class PlayerAction : MonoBehaviour
         soundScript.playSlideSound();
         yield return new WaitForSeconds(slideTime);
         anim.SetBool("Slide", false);
-        hitbox.size = slideBoxSize;
-        hitbox.offset = slideBoxOffset;
+        hitbox.size = normalBoxSize;
+        hitbox.offset = normalBoxOffset;
         canAct = true;
     }
 
